@@ -1,0 +1,43 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class TwoXBarController : MonoBehaviour
+{
+
+    private PlayerControllerScript playerInstance;
+    private GameSceneContorllerScript gameSceneController;
+
+    public GameObject twoXBarImage;
+    private bool isShowing;
+
+    // Use this for initialization
+    void Start()
+    {
+        playerInstance = FindObjectOfType<PlayerControllerScript>();
+        gameSceneController = FindObjectOfType<GameSceneContorllerScript>();
+        twoXBarImage.SetActive(false);
+        isShowing = false;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+        if (playerInstance.collectedPowerUp_2x && !isShowing)
+        {
+            isShowing = true;
+        }
+        if (isShowing)
+        {
+
+            float barScale = 1 - (gameSceneController.twiceScoreTimer / gameSceneController.twiceScoreStopTime);
+            transform.GetChild(0).GetComponent<Image>().rectTransform.localScale = new Vector3(barScale, 1, 1);
+
+            if (barScale < 0)
+            {
+                barScale = 0;
+                twoXBarImage.SetActive(false);
+            }
+        }
+    }
+}
