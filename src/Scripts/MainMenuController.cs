@@ -41,4 +41,9 @@ public class MainMenuController : MonoBehaviour {
         audioSrc.Play();
     }
 
+    public void PlayGame() { // Play Button
+        loadingScreen.SetActive(true);
+        SceneManager.LoadScene("GameScene");
+    }
+
 }

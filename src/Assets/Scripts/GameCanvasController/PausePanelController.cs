@@ -52,6 +52,7 @@ public class PausePanelController : MonoBehaviour {
 
     public void GoToMenu()
     {
+        Time.timeScale = 1;
         SceneManager.LoadScene("MenuScene");
     }
 }
