@@ -182,7 +182,7 @@ namespace UnityEngine {
 
     public class Animator : Behaviour {
         public string state;
-        public float stateTime;
+        internal float stateTime;
         // Animation events, set up by the scene: `method` is sent to the object's scripts once `state` has played for `time`.
         public List<(string state, float time, string method)> events = new List<(string, float, string)>();
 
