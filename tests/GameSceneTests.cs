@@ -172,10 +172,7 @@ public class GameSceneTests : Game {
         Assert.True(gsc.boostBar.activeSelf);
         Assert.Equal("Boost", Player._animator.state);
 
-        Input.held.Add(KeyCode.RightArrow); // out of the lane of the next speed pickups
-        Frames(60);
-        Input.held.Clear();
-        Frames(5 * 60 - 65);
+        Frames(5 * 60 - 5);
         Assert.True(Player.collectedPowerUp_Speed);
         Assert.Equal(1, Score.playerScore);
         Frames(10);

@@ -99,11 +99,11 @@ public class PlayerControllerScript : MonoBehaviour {
 
     void OnTriggerEnter (Collider target) { // PowerUps
         if (target.tag == "PowerUp_Speed") {
-            if (!collectedPowerUp_Speed) {
+            if (!collectedPowerUp_Speed) { // A Pickup While Boosting Changes Nothing
                 gsc.SetMainSpeed(GlobalVars.playerSpeedAfterPower); // Restored When Boost Stops
+                gsc.boostTimer = 0;
             }
             collectedPowerUp_Speed = true;
-            gsc.boostTimer = 0;
             rb.velocity = Vector3.zero;
         } else if (target.tag == "PowerUp_Magnet") {
             collectedPowerUp_Magnet = true;
