@@ -20,7 +20,7 @@ public class PlayerControllerScript : MonoBehaviour {
     public bool collectedPowerUp_1Up;
 
     // Controls
-    public float flapForce = 25f;
+    public float flapForce = 25f; // Impulse, For A Rigidbody Of Mass 5
     public float steerSpeed = 8f;
     public float dashTime = 0.5f;
     private float dashTimer;
