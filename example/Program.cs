@@ -62,13 +62,13 @@ static void Run(int frames) {
 
 static void Show() {
     Console.WriteLine("scene: " + SceneManager.GetActiveScene().name);
-    foreach (var text in Object.FindObjectsOfType<Text>().Where(t => t.enabled && Scenes.Shown(t.gameObject))) {
+    foreach (var text in Object.FindObjectsOfType<Text>().Where(Scenes.Shown)) {
         Console.WriteLine(text.gameObject.name + ": " + text.text);
     }
-    foreach (var image in Object.FindObjectsOfType<Image>().Where(i => i.enabled && Scenes.Shown(i.gameObject))) {
+    foreach (var image in Object.FindObjectsOfType<Image>().Where(Scenes.Shown)) {
         Console.WriteLine(image.gameObject.name + (image.sprite != null ? " [" + image.sprite.name + "]" : ""));
     }
-    foreach (var canvas in Object.FindObjectsOfType<Canvas>().Where(c => c.enabled && Scenes.Shown(c.gameObject))) {
+    foreach (var canvas in Object.FindObjectsOfType<Canvas>().Where(Scenes.Shown)) {
         Console.WriteLine(canvas.gameObject.name);
     }
     foreach (var collider in Object.FindObjectsOfType<Collider>().OrderBy(c => c.tag != "Player")) {

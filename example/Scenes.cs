@@ -17,20 +17,21 @@ public static class Scenes {
 
     // A button takes a click only while it is shown.
     public static bool Click(string name) {
-        if (!buttons.TryGetValue(name, out var button) || !button.button.GetComponent<Image>().enabled || !Shown(button.button)) {
+        if (!buttons.TryGetValue(name, out var button) || !Shown(button.button.GetComponent<Image>())) {
             return false;
         }
         button.click();
         return true;
     }
 
-    public static bool Shown(GameObject gameObject) {
-        for (var t = gameObject.transform; t != null; t = t.parent) {
+    // An image, text or canvas is shown while enabled, on an active object, with no disabled Canvas above it.
+    public static bool Shown(Behaviour element) {
+        for (var t = element.transform; t != null; t = t.parent) {
             if (t.GetComponent<Canvas>()?.enabled == false) {
                 return false;
             }
         }
-        return gameObject.activeInHierarchy;
+        return element.enabled && element.gameObject.activeInHierarchy;
     }
 
     static GameObject Make(string name, Transform parent = null, Vector3 position = default, string tag = "Untagged") {

@@ -57,7 +57,7 @@ namespace UnityEngine {
                 Physics();
             }
 
-            foreach (var obj in doomed.ToList()) {
+            foreach (var obj in doomed) {
                 if (obj is GameObject gameObject) {
                     Kill(gameObject);
                 } else if (obj is Component component) {
