@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -80,6 +81,13 @@ public class GameSceneTests : Game {
         Player.distanceTravelled = 120;
         Frames(1);
         Assert.True(tiles[1].transform.position.y > tileY);
+
+        SceneManager.LoadScene("GameScene"); // One Kind Of Tile
+        Frames(1);
+        var manager = Find<LevelManagerScript>();
+        manager.tilePrefabs = new[] { manager.tilePrefabs[0] };
+        Assert.True(Task.Run(() => Frames(1)).Wait(5000), "the tiles hang");
+        Assert.Equal(4, FindAll<TileBehaviourScript>().Length);
     }
 
     [Fact]

@@ -45,7 +45,7 @@ public class LevelManagerScript : MonoBehaviour {
 
     void ChooseRandomTileAndSpawn() {
         int randomTileIndex = Random.Range(0, tilePrefabs.Length);
-        while (randomTileIndex == currentTileIndex) { // Don't spawn tile two times in a row
+        while (randomTileIndex == currentTileIndex && tilePrefabs.Length > 1) { // Don't spawn tile two times in a row
             randomTileIndex = Random.Range(0, tilePrefabs.Length);
         }
         SpawnTile(randomTileIndex);
