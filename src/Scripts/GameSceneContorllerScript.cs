@@ -144,7 +144,7 @@ public class GameSceneContorllerScript : MonoBehaviour {
                 if (!boostAnimationStarted) {
                     PlayBoostSound(); // Play Sound
                     playerInstance.GetComponent<PlayerControllerScript>()._animator.CrossFade("Boost", 0.3f);
-                    GameObject boostTrailParticleIns = Instantiate(boostTrailParticle); // Instantiate Boost Trail
+                    Instantiate(boostTrailParticle); // Instantiate Boost Trail
                     boostBar.SetActive(true);
                     boostAnimationStarted = true;
                 }

@@ -54,14 +54,14 @@ public class RingControllerScript : MonoBehaviour {
             
             // Instantiate Boost Smoke Instance
             if (smokeInstance != null && restartButton.usedBoost) {
-                GameObject smokeIns = Instantiate(smokeInstance, transform.position, Quaternion.Euler(-90, 0, 0));
+                Instantiate(smokeInstance, transform.position, Quaternion.Euler(-90, 0, 0));
             }
 
             Destroy(gameObject);
             restartButton.used1Up = false;
 
             if (restartButton.usedBoost) {
-                GameObject smokeIns = Instantiate(smokeInstance, transform.position, Quaternion.Euler(-90, 0, 0));
+                Instantiate(smokeInstance, transform.position, Quaternion.Euler(-90, 0, 0));
                 restartButton.usedBoost = false;
             }
 
